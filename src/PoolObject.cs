@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//деталь уровня для LevelEditor
+public class PoolObject : MonoBehaviour {
+
+    public int id;
+}
