@@ -3,7 +3,9 @@ using UnityEngine;
 public class DisableIfAndroid : MonoBehaviour {
 	
 	void Awake () {
-        // Runs on every platform: the object is hidden as soon as it wakes.
-        gameObject.SetActive(false);
+        // Only on Android: the object is hidden as soon as it wakes.
+        if (Application.platform == RuntimePlatform.Android) {
+            gameObject.SetActive(false);
+        }
     }
 }

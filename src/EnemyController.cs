@@ -125,13 +125,14 @@ public class EnemyController : MonoBehaviour, IMovable {
     public void Respawn() {
         hiden = false;
         GetComponent<Collider2D>().isTrigger = false;
+        enabled = true;
     }
     //при попадании в хартбит
     public void Hide() {
         hiden = true;
         rb.velocity = Vector2.zero;
-        // A trigger collider lets others pass through. Respawn restores collision but leaves the
-        // component disabled.
+        // A trigger collider lets others pass through. Respawn restores collision and enables the
+        // component.
         GetComponent<Collider2D>().isTrigger = true;
         enabled = false;
     }
@@ -156,9 +157,9 @@ public class EnemyController : MonoBehaviour, IMovable {
                 } else if (right) {
                     targetAngle = -1f;
                 }
+                rateCount = 0;
             }
-            // rateCount only grows, so once past aiUpdateRate the raycasts run on every stay
-            // callback.
+            // The rays run again once rateCount has grown past aiUpdateRate.
             rateCount++;
         }
 

@@ -10,6 +10,10 @@ public class Finish : MonoBehaviour {
     //куда поставить телепорт
     public List<GameObject> finished = new List<GameObject>();
     //счетчик финишировавших
+    void Start() {
+        // The finish line's y is the level's length for Statistics.SetLeftText.
+        Statistics.instance.levelLenght = transform.position.y;
+    }
     void OnTriggerEnter2D(Collider2D col) {
         // Each object counts once even if it re-enters the trigger.
         if (!finished.Contains(col.gameObject)) {

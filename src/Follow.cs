@@ -10,9 +10,8 @@ public class Follow : MonoBehaviour {
     public bool z;
 
     void Update() {
-        // offset is added on every axis. On an axis that isn't followed, a nonzero offset adds up
-        // each frame, so keep it zero there.
-        transform.position = new Vector3(x ? target.position.x : transform.position.x,
-            y ? target.position.y : transform.position.y, z ? target.position.z : transform.position.z) + offset;
+        // offset is added on the followed axes only; the others keep their position.
+        transform.position = new Vector3(x ? target.position.x + offset.x : transform.position.x,
+            y ? target.position.y + offset.y : transform.position.y, z ? target.position.z + offset.z : transform.position.z);
     }
 }

@@ -81,11 +81,12 @@ public class GameManager : MonoBehaviour {
     public void Pause(bool value) {
         if (value) {
             gameRunning = false;
-            // Pause(false) leaves timeScale unchanged.
+            // Pause(false) sets timeScale back to 1.
             Time.timeScale = 0;
             onPause.Invoke();
         } else {
             gameRunning = true;
+            Time.timeScale = 1;
             onUnPause.Invoke();
         }
     }
@@ -93,6 +94,7 @@ public class GameManager : MonoBehaviour {
     
     public void Finish() {
         if(gameRunning) {
+            place = Statistics.instance.playerPlace;
             // Places 1-3 fire onFinish, 4 and below onFinishButLost.
             if(Statistics.instance.playerPlace < 4) {
                 onFinish.Invoke();

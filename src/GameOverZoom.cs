@@ -24,6 +24,12 @@ public class GameOverZoom : MonoBehaviour {
         tran = GetComponent<Transform>();
     }
 
+    //для событий проигрыша и финиша
+    public void StartZoom() {
+        target = PlayerController1.instance.transform;
+        StartCoroutine(DoZoom());
+    }
+
     IEnumerator DoZoom() {
         // The zoom advances on unscaled time, so zoomTimeScale doesn't change its length.
         // zoomSpeed 2 takes half a second.

@@ -7,7 +7,7 @@ public class GameSpeed: MonoBehaviour {
 	public float Spd;
 
 	public void SetSpeed(float s) {
-		Spd = speed;
+		Spd = s;
 		speed = s;
 		Time.timeScale = speed;
 	}

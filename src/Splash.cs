@@ -8,9 +8,10 @@ public class Splash : MonoBehaviour
 
     void Update()
     {
-        // Waits for the splash screen; Invoke needs the name string to match onStart.
+        // Waits for the splash screen, then fires once; Invoke needs the name string to match onStart.
         if (!Application.isShowingSplashScreen)
         {
+            enabled = false;
             if (delay > 0)
             {
                 Invoke("onStart", delay);

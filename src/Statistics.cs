@@ -198,6 +198,7 @@ public class Statistics : MonoBehaviour
                     res = finishList[place - 1];
 
                 } while (res.Value != name);
+                playerPlace = place;
 
                 SetCompleteText();
         }

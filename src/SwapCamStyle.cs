@@ -36,8 +36,8 @@ public class SwapCamStyle : MonoBehaviour
 
     public void SetType(int i)
     {
-        // Does nothing when i is already current in either the static or the instance field.
-        if (currentCamStatic != i && (int)currentCam != i)
+        // Does nothing only when i is already current in both the static and the instance field.
+        if (currentCamStatic != i || (int)currentCam != i)
         {
             currentCamStatic = i;
             currentCam = (CamTypeEnum)i;
