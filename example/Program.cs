@@ -27,27 +27,55 @@ static class Program
         Levels.playerMoveForce = 60;
         Levels.playerMaxSpeed = 50;
 
+        var race = new RaceScene();
+        var game = race.game;
+        var statistics = race.statistics;
+        Input.SetAxis("Horizontal", steering);
+        for (int frame = 0; frame < 6000 && race.result == null; frame++) EngineLoop.Frame(0.02f);
+
+        Console.WriteLine("Result: " + (race.result ?? "none within the time limit"));
+        Console.WriteLine("Timer: " + game.timerText.text.Replace("\t", "  "));
+        for (int i = 0; i < statistics.CompleteText.Length; i++)
+            if (statistics.CompleteText[i].text != "")
+                Console.WriteLine("Row " + (i + 1) + ": " + statistics.CompleteText[i].text + (statistics.underline[i].activeSelf ? "  <- player" : ""));
+        foreach (var text in new[] { statistics.DistanceText, statistics.HighDistanceText, statistics.leftText })
+            if (text.text != "") Console.WriteLine(text.name + ": " + text.text);
+        Console.WriteLine("Level " + level + " state: " + Statistics.getLevelState(level) + ", level " + (level + 1) + " state: " + Statistics.getLevelState(level + 1));
+        return 0;
+    }
+}
+
+// The race scene as the scene file holds it, with the events wired as the scene wires them.
+public class RaceScene
+{
+    public GameObject player, camera, finish, bots;
+    public GameManager game;
+    public Statistics statistics;
+    public string result;
+
+    public RaceScene()
+    {
         // The player's car: GameManager sits beside PlayerController1.
-        var player = Inactive("Player");
+        player = Inactive("Player");
         player.tag = "Player";
         player.AddComponent<Rigidbody2D>();
         var body = player.AddComponent<BoxCollider2D>();
         body.size = new Vector2(4, 8);
         var controller = player.AddComponent<PlayerController1>();
-        var game = player.AddComponent<GameManager>();
+        game = player.AddComponent<GameManager>();
         game.playerController = controller;
         game.invCollider = body;
         game.timerText = NewText("TimerText");
         game.placeText = NewText("PlaceText");
         new GameObject("UnityADS").AddComponent<UnityADS>();
 
-        var camera = Inactive("Main Camera");
+        camera = Inactive("Main Camera");
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 0, -10);
         camera.AddComponent<Camera>().orthographicSize = 60;
         camera.AddComponent<SmoothCamera2D>().target = player.transform;
 
-        var statistics = new GameObject("Statistics").AddComponent<Statistics>();
+        statistics = new GameObject("Statistics").AddComponent<Statistics>();
         statistics.CompleteText = Enumerable.Range(1, 4).Select(i => NewText("Row" + i)).ToArray();
         statistics.underline = Enumerable.Range(1, 4).Select(i => Inactive("Underline" + i)).ToArray();
         statistics.FailedText = statistics.CompleteText;
@@ -55,7 +83,7 @@ static class Program
         statistics.HighDistanceText = NewText("HighDistanceText");
         statistics.leftText = NewText("LeftText");
 
-        var finish = Inactive("Finish");
+        finish = Inactive("Finish");
         finish.transform.position = new Vector3(0, -1100, 0);
         var line = finish.AddComponent<BoxCollider2D>();
         line.size = new Vector2(200, 2);
@@ -82,7 +110,7 @@ static class Program
             point.position = new Vector3(0, -200 * i, 0);
             point.parent = path.transform;
         }
-        var bots = Inactive("Bots");
+        bots = Inactive("Bots");
         var speeds = new[] { 58f, 54f, 40f };
         for (int i = 0; i < speeds.Length; i++)
         {
@@ -106,7 +134,6 @@ static class Program
         types.onEnemyTrial.AddListener(() => bots.SetActive(true));
         types.onEndlessExtreme.AddListener(() => finish.SetActive(false));
 
-        string result = null;
         game.onFinish.AddListener(() => result = "onFinish");
         game.onFinishButLost.AddListener(() => result = "onFinishButLost");
         game.onAdsReadyAndFall.AddListener(() => result = "onAdsReadyAndFall");
@@ -115,18 +142,6 @@ static class Program
         if (Levels.gameType != Enums.GameType.EndlessExtreme) game.onGameOver.AddListener(statistics.SetLeftText);
 
         foreach (var go in new[] { player, camera, finish, borders, types.gameObject }) go.SetActive(true);
-        Input.SetAxis("Horizontal", steering);
-        for (int frame = 0; frame < 6000 && result == null; frame++) EngineLoop.Frame(0.02f);
-
-        Console.WriteLine("Result: " + (result ?? "none within the time limit"));
-        Console.WriteLine("Timer: " + game.timerText.text.Replace("\t", "  "));
-        for (int i = 0; i < statistics.CompleteText.Length; i++)
-            if (statistics.CompleteText[i].text != "")
-                Console.WriteLine("Row " + (i + 1) + ": " + statistics.CompleteText[i].text + (statistics.underline[i].activeSelf ? "  <- player" : ""));
-        foreach (var text in new[] { statistics.DistanceText, statistics.HighDistanceText, statistics.leftText })
-            if (text.text != "") Console.WriteLine(text.name + ": " + text.text);
-        Console.WriteLine("Level " + level + " state: " + Statistics.getLevelState(level) + ", level " + (level + 1) + " state: " + Statistics.getLevelState(level + 1));
-        return 0;
     }
 
     static GameObject Inactive(string name)

@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -13,6 +16,41 @@ public abstract class SceneTest
         EngineLoop.Reset();
         PlayerPrefs.DeleteAll();
         AudioListener.volume = 1;
+        Input.SetAxis("Horizontal", 0);
+    }
+
+    // The race scene that the start builds, with what the menu hands over in Levels.
+    protected static RaceScene Race(Enums.GameType type, int level = 0, float maxSpeed = 50)
+    {
+        Levels.gameType = type;
+        Levels.currentLevel = level;
+        Levels.playerMoveForce = 60;
+        Levels.playerMaxSpeed = maxSpeed;
+        return new RaceScene();
+    }
+
+    protected static void RunToResult(RaceScene race)
+    {
+        for (int i = 0; i < 6000 && race.result == null; i++) EngineLoop.Frame(0.02f);
+    }
+
+    // An "Env" box, such as a fence, at the given place.
+    protected static GameObject Wall(Vector3 position)
+    {
+        var wall = new GameObject("Wall");
+        wall.tag = "Env";
+        wall.transform.position = position;
+        wall.AddComponent<BoxCollider2D>();
+        return wall;
+    }
+
+    protected static string Output(Action action)
+    {
+        var old = Console.Out;
+        var writer = new StringWriter();
+        Console.SetOut(writer);
+        try { action(); } finally { Console.SetOut(old); }
+        return writer.ToString();
     }
 
     // An inactive object: components added to it are wired before their Awake, which comes with Activate.

@@ -107,13 +107,14 @@ namespace UnityEngine
                 rb.transform.position = new Vector3(p.x + rb.velocity.x * dt, p.y + rb.velocity.y * dt, p.z);
             }
             var colliders = Colliders();
+            var moving = new HashSet<Collider2D>(colliders.Where(c => c.GetComponent<Rigidbody2D>() != null));
             var overlapping = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var a = colliders[i].id < colliders[j].id ? colliders[i] : colliders[j];
                     var b = a == colliders[i] ? colliders[j] : colliders[i];
-                    if (a.gameObject == b.gameObject || (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null)) continue;
+                    if (a.gameObject == b.gameObject || (!moving.Contains(a) && !moving.Contains(b))) continue;
                     Bounds ba = a.bounds, bb = b.bounds;
                     if (Mathf.Abs(ba.center.x - bb.center.x) < ba.extents.x + bb.extents.x &&
                         Mathf.Abs(ba.center.y - bb.center.y) < ba.extents.y + bb.extents.y)
