@@ -17,6 +17,8 @@ public abstract class SceneTest
         PlayerPrefs.DeleteAll();
         AudioListener.volume = 1;
         Input.SetAxis("Horizontal", 0);
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        Application.isShowingSplashScreen = false;
     }
 
     // The race scene that the start builds, with what the menu hands over in Levels.
