@@ -81,7 +81,7 @@ public class GameManager : MonoBehaviour {
     public void Pause(bool value) {
         if (value) {
             gameRunning = false;
-            // Pause(false) sets timeScale back to 1.
+            // Frozen until Pause(false) sets timeScale back to 1.
             Time.timeScale = 0;
             onPause.Invoke();
         } else {

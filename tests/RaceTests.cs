@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -91,8 +92,9 @@ public class RaceTests : SceneTest
         Run(0.5f);
         Assert.Equal(1, Time.timeScale);
         Assert.True(race.player.transform.position.y < y);
-        race.player.SendMessage("OnApplicationPause", true);
-        race.player.SendMessage("OnApplicationPause", true);
+        var applicationPause = typeof(GameManager).GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.NonPublic);
+        applicationPause.Invoke(race.game, new object[] { true });
+        applicationPause.Invoke(race.game, new object[] { true });
         Assert.Equal("PUP", log);
         Assert.False(race.game.gameRunning);
     }

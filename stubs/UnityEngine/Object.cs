@@ -191,11 +191,6 @@ namespace UnityEngine
             return Tree(true).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (var c in components.ToArray()) EngineLoop.Send(c, methodName, value);
-        }
-
         public void SetActive(bool value)
         {
             if (activeSelf == value) return;
