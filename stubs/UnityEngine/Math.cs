@@ -29,8 +29,6 @@ namespace UnityEngine
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
     }
 
     public struct Vector3
@@ -38,7 +36,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 
@@ -53,8 +50,6 @@ namespace UnityEngine
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-
         public static Vector3 ClampMagnitude(Vector3 v, float maxLength)
         {
             float m = v.magnitude;
@@ -68,8 +63,6 @@ namespace UnityEngine
                 Mathf.SmoothDamp(current.y, target.y, ref currentVelocity.y, smoothTime),
                 Mathf.SmoothDamp(current.z, target.z, ref currentVelocity.z, smoothTime));
         }
-
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
     }
 
     // Keeps the Euler angles it was made from.
@@ -101,8 +94,6 @@ namespace UnityEngine
         }
 
         static byte To8(float v) { return (byte)Math.Round(Mathf.Clamp01(v) * 255); }
-
-        public override string ToString() { return "RGBA(" + r.ToString("0.000") + ", " + g.ToString("0.000") + ", " + b.ToString("0.000") + ", " + a.ToString("0.000") + ")"; }
     }
 
     public struct Color32
@@ -177,14 +168,12 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random random = new System.Random();
+        static readonly System.Random random = new System.Random();
 
         public static float value { get { return (float)random.NextDouble(); } }
 
         public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-
-        public static void InitState(int seed) { random = new System.Random(seed); }
     }
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public override string ToString() { return name; }
-
         static bool Alive(Object o) { return (object)o != null && !o.destroyed; }
 
         public static implicit operator bool(Object o) { return Alive(o); }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float mass = 1;
-        public float drag;
         internal Vector2 force;
 
         public void AddForce(Vector2 force) { this.force += force; }
@@ -102,7 +101,6 @@ namespace UnityEngine
             {
                 rb.velocity += rb.force / rb.mass * dt;
                 rb.force = Vector2.zero;
-                if (rb.drag > 0) rb.velocity *= 1f / (1f + rb.drag * dt);
                 var p = rb.transform.position;
                 rb.transform.position = new Vector3(p.x + rb.velocity.x * dt, p.y + rb.velocity.y * dt, p.z);
             }
