@@ -60,7 +60,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)(Object)Clone((GameObject)(Object)original, ((GameObject)(Object)original).transform.position, null);
+            var go = original as GameObject;
+            return (T)(Object)Clone(go, go.transform.position, null);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
