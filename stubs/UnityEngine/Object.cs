@@ -36,9 +36,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object o)
         {
-            var go = o as GameObject ?? ((Component)o).gameObject;
-            while ((object)go.transform.parent != null) go = go.transform.parent.gameObject;
-            go.kept = true;
+            (o as GameObject ?? ((Component)o).gameObject).Root().kept = true;
         }
 
         public static void DestroyImmediate(Object o)
@@ -216,6 +214,11 @@ namespace UnityEngine
                 if (!c.awoken) EngineLoop.Wake(c);
                 else if (c is Behaviour b && b.enabled) EngineLoop.Send(c, "OnEnable");
             }
+        }
+
+        internal GameObject Root()
+        {
+            return (object)transform.parent == null ? this : transform.parent.gameObject.Root();
         }
 
         // This object, then its children depth first in the order they were parented.
