@@ -53,9 +53,9 @@ public class EnemyController : MonoBehaviour, IMovable {
     }
 
     void Start () {
-        // Random start in [5, aiUpdateRate) so bots don't all run their first raycast on the same
+        // Random start in [0, aiUpdateRate) so bots don't all run their first raycast on the same
         // trigger tick.
-        rateCount = Random.Range(5, aiUpdateRate);
+        rateCount = Random.Range(0, aiUpdateRate);
         // Finish records bot places by these tags.
         tag = (fastEnemy) ? "FastEnemy" : "SlowEnemy";
         tran = GetComponent<Transform>();

@@ -55,7 +55,7 @@ public class GameManager : MonoBehaviour {
     //просчет таймера
     void Update () {
         //таймер
-        timer += Time.deltaTime;
+        if (gameRunning) { timer += Time.deltaTime; }
         if (gameRunning) { timerText.text = timeToMinutes(timer); }
         if (!gameRunning) { timerText.text = "Place:" + place + "\tTime:" + timeToMinutes(timer); }
         // Past |x| 79, invulnerability ends early, so a fall there counts.

@@ -8,7 +8,7 @@ public class ZY : MonoBehaviour
     void Update()
     {
         pos = transform.position;
-        // z copies y each frame, so depth order follows vertical position, plus offset.
-        transform.position = new Vector3(pos.x, pos.y, pos.y) + offset;
+        // z copies y each frame, so depth order follows vertical position, shifted by offset.z.
+        transform.position = new Vector3(pos.x, pos.y, pos.y + offset.z);
     }
 }

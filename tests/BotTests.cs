@@ -56,6 +56,8 @@ public class BotTests : SceneTest
         obstacle.layer = 9;
         obstacle.transform.position = new Vector3(-3, -6, 0);
         obstacle.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+        EngineLoop.Frame(0);
+        Set(bot, "rateCount", bot.aiUpdateRate);
 
         EngineLoop.Frame(0.06f);
         Assert.Equal(1f, Get<float>(bot, "targetAngle"));

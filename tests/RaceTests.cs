@@ -14,6 +14,9 @@ public class RaceTests : SceneTest
         Assert.Equal("onFinish", race.result);
         Assert.Equal(2, race.game.place);
         Assert.StartsWith("Place:2\tTime:0:22", race.game.timerText.text);
+        float time = race.game.timer;
+        Run(5);
+        Assert.Equal(time, race.game.timer);
         Assert.Equal(new[] { "00:20", "00:22", "00:25", "00:30" }, race.statistics.CompleteText.Select(t => t.text));
         Assert.True(race.statistics.underline[1].activeSelf);
         Assert.Equal((4, 1), (Statistics.getLevelState(0), Statistics.getLevelState(1)));
