@@ -55,8 +55,7 @@ public class GameManager : MonoBehaviour {
     //просчет таймера
     void Update () {
         //таймер
-        if (gameRunning) { timer += Time.deltaTime; }
-        if (gameRunning) { timerText.text = timeToMinutes(timer); }
+        if (gameRunning) { timer += Time.deltaTime; timerText.text = timeToMinutes(timer); }
         if (!gameRunning) { timerText.text = "Place:" + place + "\tTime:" + timeToMinutes(timer); }
         // Past |x| 79, invulnerability ends early, so a fall there counts.
         if(Mathf.Abs(playerTransform.position.x) > 79) {
