@@ -23,7 +23,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     public Image[] dots;
     private RectTransform rectTransform;
     private float dampTime = 0.01f;
-    float w;
+    float screenToCanvas;
 
     //звук
     public AudioSource audioSource;
@@ -37,7 +37,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         // 2 at delta -2160.
         width = -canvas.rect.width;
         // Converts screen-pixel drag deltas into canvas units.
-        w = canvas.rect.width / (Screen.width);
+        screenToCanvas = canvas.rect.width / (Screen.width);
         startPos = rectTransform.anchoredPosition;
         delta = curent * width;
     }
@@ -46,23 +46,23 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         dampTime = dampTimeDrag;
     }
     public void OnDrag(PointerEventData eventData) {
-        delta += eventData.delta.x * w;
+        delta += eventData.delta.x * screenToCanvas;
     }
     public void OnEndDrag(PointerEventData eventData) {
         dampTime = dampTimeDrop;
-        bool b = false;
+        bool moved = false;
         // Moves to the next item when the drag lies between 0.1 and 1 item widths past the current
         // one. Example: width -1000 and curent 0 advance for delta between -100 and -1000. Setting
-        // b stops the check below from undoing the move.
-        if (delta < (curent + 0.1f) * width && delta > (curent + (+1)) * width) if (!b) if (curent < size-1) {
+        // moved stops the check below from undoing the move.
+        if (delta < (curent + 0.1f) * width && delta > (curent + 1) * width && !moved && curent < size-1) {
                 curent++;
-                b = !b;
+                moved = true;
             }
         // The mirror case for dragging back. A drag of a full width or more in either direction
         // snaps back to the current item.
-        if (delta < (curent + (-1f)) * width && delta > (curent + (-0.1f)) * width) if (!b) if (curent > 0) {
+        if (delta < (curent - 1f) * width && delta > (curent - 0.1f) * width && !moved && curent > 0) {
                 curent--;
-                b = !b;
+                moved = true;
             }
         // Update then eases toward the chosen item using dampTimeDrop.
         delta = width * curent;
