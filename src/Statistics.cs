@@ -26,7 +26,7 @@ public class Statistics : MonoBehaviour
     public Text leftText;
     private Transform playerTransform;
 
-    string n;
+    string playerName;
 
     /// <summary>
     /// Divides world y into displayed distance: y = -4000 with 80 gives 50.
@@ -101,7 +101,7 @@ public class Statistics : MonoBehaviour
                 if (i < finishList.Count)
                 {
                     CompleteText[i].text = secondsToString(finishList[i].Key);
-                    if (finishList[i].Value == n)
+                    if (finishList[i].Value == playerName)
                     {
                         underline[i].SetActive(true);
                     }
@@ -116,7 +116,7 @@ public class Statistics : MonoBehaviour
                 if (i < finishList.Count)
                 {
                     CompleteText[i].text = secondsToString(finishList[i].Key);
-                    if (finishList[i].Value == n)
+                    if (finishList[i].Value == playerName)
                     {
                         underline[i].SetActive(true);
                     }
@@ -168,7 +168,7 @@ public class Statistics : MonoBehaviour
     /// </summary>
     public void addFinishedPlacePlayer(string name)
     {
-        n = name;
+        playerName = name;
 
         if (Levels.gameType == Enums.GameType.EnemyTrial)
         {
@@ -190,7 +190,7 @@ public class Statistics : MonoBehaviour
             }
             
                 finishList.Add(new KeyValuePair<int, string>((int)Mathf.Round(GameManager.instance.timer), name));
-                finishList.Sort(Compare1);
+                finishList.Sort(CompareByTime);
                 KeyValuePair<int, string> res;
                 do
                 {
@@ -338,7 +338,7 @@ public class Statistics : MonoBehaviour
         SetCompleteText();
     }
 
-    int Compare1(KeyValuePair<int, string> a, KeyValuePair<int, string> b)
+    int CompareByTime(KeyValuePair<int, string> a, KeyValuePair<int, string> b)
     {
         return a.Key.CompareTo(b.Key);
     }
