@@ -16,14 +16,14 @@ public class CameraToggle : MonoBehaviour {
 			TopCam = false;
 		}
 		
-		bool totalBool = SwapCamStyle.currentCamStatic == 0;
+		bool topChosen = SwapCamStyle.currentCamStatic == 0;
 
         // Setting both on first means the toggle that ends off goes through a true-to-false change
         // and fires its onValueChanged.
         toggleTop.isOn = true;
         togglePer.isOn = true;
-        toggleTop.isOn = totalBool;
-        togglePer.isOn = !totalBool;
+        toggleTop.isOn = topChosen;
+        togglePer.isOn = !topChosen;
     }
 
     public bool TopCam {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class SmoothCamera2D : MonoBehaviour
 {
     public Transform target;
-    float dt;
+    float inspectorDampTime;
     Camera camera;
     float ratio;
 
@@ -18,7 +18,7 @@ public class SmoothCamera2D : MonoBehaviour
         ratio = 576f / 1024f / ((float) Screen.width / Screen.height);
         // dampTime is overwritten with 1 when the game stops, so the inspector value is kept here
         // to restore it.
-        dt = dampTime;
+        inspectorDampTime = dampTime;
         camera = GetComponent<Camera>();
     }
 
@@ -44,7 +44,7 @@ public class SmoothCamera2D : MonoBehaviour
                             ? transFormPos.x + delta.x
                             : (40 * ratio + (Mathf.Abs(targetPos.x) - 40 * ratio) / 5) * Mathf.Sign(targetPos.x),
                         targetPos.y, targetPos.z);
-                dampTime = dt;
+                dampTime = inspectorDampTime;
             }
             else
             {
