@@ -43,7 +43,7 @@ public class EnemyController : MonoBehaviour, IMovable {
     //как часто проверяется инфобхода
     private int rateCount;
     private AudioSource audioSource;
-    private float ddist;
+    private float targetDistance;
     private float dist = 1000000f;
     public Transform model;
 
@@ -84,12 +84,12 @@ public class EnemyController : MonoBehaviour, IMovable {
     private void FixedUpdate() {
         if (moveToPoints && iTarget < points.Length) {
             Vector2 point = transform.position, destination = points[iTarget].position;
-            ddist = Vector2.Distance(point, destination);
+            targetDistance = Vector2.Distance(point, destination);
             // 0 when the point lies straight ahead (lower y), +1.2 when it is level to the right,
             // -1.2 when it is level to the left.
             targetAngle = ((Mathf.Atan2(point.x - destination.x, point.y - destination.y) * -2f / Mathf.PI) * 1.2f);
             //назначеие целевого угла
-            if (ddist < 5||point.y<destination.y) iTarget++;
+            if (targetDistance < 5||point.y<destination.y) iTarget++;
             //взять следующую точку
         } else if(moveToPoints) {
             // After the last point the bot steers straight and FixedUpdate stops, so no more
